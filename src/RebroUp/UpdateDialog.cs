@@ -1,0 +1,1473 @@
+using HalApplicationConfig;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.DirectoryServices;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Web;
+using System.Windows.Forms;
+
+namespace RebroUp
+{
+  public partial class UpdateDialog : Form
+  {
+    public class VersionInfo
+    {
+      public int Version1;
+
+      public int Version2;
+
+      public int Version3;
+
+      public int Version4;
+
+      public string VersionName;
+
+      public DateTime VersionDate;
+
+      public string Version
+      {
+        get
+        {
+          object[] args = new object[4]
+          {
+            this.Version1,
+            this.Version2,
+            this.Version3,
+            this.Version4
+          };
+          return string.Format("{0:00}.{1:00}.{2:00}.{3:00}", args);
+        }
+        set
+        {
+          char[] separator = new char[1]
+          {
+            '.'
+          };
+          string[] array = value.Split(separator);
+          this.Version1 = int.Parse((array.Length <= 0) ? "0" : array[0]);
+          this.Version2 = int.Parse((array.Length <= 1) ? "0" : array[1]);
+          this.Version3 = int.Parse((array.Length <= 2) ? "0" : array[2]);
+          this.Version4 = int.Parse((array.Length <= 3) ? "0" : array[3]);
+        }
+      }
+    }
+
+    public class UploadItem
+    {
+      public string FileName;
+
+      public double FileByte;
+
+      public VersionInfo VerNew;
+
+      public bool VerNotCheck;
+
+      public bool InstNotWait;
+
+      public bool InstNotCheck;
+
+      public bool InstNotArg;
+
+      public string InstArg;
+
+      public string InstRes;
+
+      public bool DlgClose;
+
+      public string DlgMsg;
+
+      public UploadItem()
+      {
+        this.VerNew = new VersionInfo();
+      }
+    }
+
+    public enum ERR_CODE
+    {
+      SUCCESS,
+      DLG_CLOSE,
+      REBRO_CLOSE,
+      ER1_ADMIN,
+      ER2_VERSION,
+      ER3_DOWNLOAD,
+      ER4_RUN,
+      ER5_TIMEOUT,
+      ER6_LIST,
+      ER7_RUNUPDATE,
+      ER8_NULLUPDATE,
+      ER9_VERSIONNULL,
+      ER10_RES,
+      ER11_INI
+    }
+
+    private bool StartMenu;
+
+    private bool NotifyMode;
+
+    private bool OpenedNotify;
+
+    private bool ExistNewFile;
+
+    private string ProtectorNo;
+
+    private string RebroBit;
+
+    private string CrackMessage;
+
+    private string ShellType;
+
+    private string RebroType;
+
+    private string EditionType;
+
+    private string PathRebro;
+
+    private string BaseSavePath;
+
+    private string ServerUrl;
+
+    private VersionInfo VersionNow;
+
+    private VersionInfo VersionNew;
+
+    private VersionInfo VersionLast;
+
+    private InternetInfos internetInfos;
+
+    private int DownLoadItemIndex;
+
+    private int DownLoadItemCount;
+
+    private string ExistCode;
+
+    private bool CommunicationSuccess;
+
+    private List<string> urls;
+
+    private bool msgShow;
+
+    private bool serverFull;
+
+    public UpdateDialog(string[] args)
+    {
+      bool constructed = false;
+      try
+      {
+        InitializeComponent();
+        LanguageText.SetupDefaultFont(this);
+        Visible = false;
+        serverFull = false;
+        string basePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\TALDEVIA Systems\\Rebro UpdateData";
+        string debugPath = basePath + "\\Debug.txt";
+        msgShow = File.Exists(basePath + "\\Msg.txt");
+        if (File.Exists(debugPath))
+        {
+          string[] originalArgs = args;
+          args = new string[8];
+          StreamReader streamReader = null;
+          try
+          {
+            streamReader = new StreamReader(debugPath, Encoding.UTF8);
+            string line = null;
+            int index = 0;
+            while ((line = streamReader.ReadLine()) != null)
+            {
+              if (!string.IsNullOrEmpty(line) && args.Length > index)
+              {
+                args[index] = line;
+              }
+              else if (originalArgs.Length > index)
+              {
+                args[index] = originalArgs[index];
+              }
+              index++;
+            }
+          }
+          finally
+          {
+            if (streamReader != null)
+            {
+              streamReader.Close();
+            }
+          }
+        }
+        StartMenu = true;
+        if (args.Length > 0 && args[0] == "2")
+        {
+          StartMenu = false;
+        }
+        if (args.Length > 1 && !string.IsNullOrEmpty(args[1]))
+        {
+          ProtectorNo = args[1];
+        }
+        if (string.IsNullOrEmpty(ProtectorNo))
+        {
+          ProtectorNo = "99999";
+          MessageBox.Show(this, "Failed in acquisition of protector number.", "Rebro Update");
+        }
+        CrackMessage = "";
+        if (args.Length > 2 && !string.IsNullOrEmpty(args[2]))
+        {
+          CrackMessage = args[2];
+        }
+        RebroType = "STD";
+        if (args.Length > 3 && !string.IsNullOrEmpty(args[3]))
+        {
+          RebroType = args[3];
+        }
+        ShellType = RebroType + "_EN";
+        RebroBit = "64";
+        if (args.Length > 4 && !string.IsNullOrEmpty(args[4]))
+        {
+          RebroBit = args[4];
+        }
+        EditionType = "";
+        if (RebroType == "VIEW")
+        {
+          PathRebro = Application.StartupPath + "\\RebroViewer.exe";
+        }
+        else if (RebroType == "LDK")
+        {
+          string pathMain = Application.StartupPath + "\\Rebro.exe";
+          PathRebro = pathMain;
+          if (!File.Exists(pathMain) && File.Exists(Application.StartupPath + "\\Rebro-A.exe"))
+          {
+            PathRebro = Application.StartupPath + "\\Rebro-A.exe";
+            EditionType = "ACADEMIC";
+          }
+        }
+        else
+        {
+          PathRebro = Application.StartupPath + "\\Rebro" + RebroType + ".exe";
+        }
+        VersionNow = new VersionInfo();
+        VersionNow.VersionDate = DateTime.Now;
+        VersionNow.Version = "0.0.0.0";
+        VersionNow.VersionName = "Can not acquire version.";
+        try
+        {
+          if (File.Exists(PathRebro))
+          {
+            FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(PathRebro);
+            VersionNow.Version1 = versionInfo.FileMajorPart;
+            VersionNow.Version2 = versionInfo.FileMinorPart;
+            VersionNow.Version3 = versionInfo.FileBuildPart;
+            VersionNow.Version4 = versionInfo.FilePrivatePart;
+            VersionNow.VersionName = versionInfo.ProductVersion;
+          }
+        }
+        catch (Exception)
+        {
+        }
+        if (args.Length > 5 && !string.IsNullOrEmpty(args[5]))
+        {
+          VersionNow.Version = args[5];
+        }
+        if (args.Length > 6 && !string.IsNullOrEmpty(args[6]))
+        {
+          VersionNow.VersionName = args[6];
+        }
+        string savePath = basePath;
+        if (args.Length > 7 && !string.IsNullOrEmpty(args[7]))
+        {
+          savePath = args[7];
+        }
+        BaseSavePath = savePath;
+        if (!Directory.Exists(PathSaveFolder))
+        {
+          Directory.CreateDirectory(PathSaveFolder);
+        }
+        internetInfos = new InternetInfos(savePath + "\\InternetInfos.txt");
+        urls = new List<string>();
+        if (DateTime.Now.Millisecond % 2 > 0)
+        {
+          urls.Add("https://en1.update-server.example/");
+          urls.Add("https://en2.update-server.example/");
+        }
+        else
+        {
+          urls.Add("https://en2.update-server.example/");
+          urls.Add("https://en1.update-server.example/");
+        }
+        if (args.Length > 8 && !string.IsNullOrEmpty(args[8]))
+        {
+          urls.Clear();
+          urls.Add(args[8]);
+        }
+        SetServerUrl();
+        constructed = true;
+      }
+      finally
+      {
+        if (!constructed)
+        {
+          base.Dispose(true);
+        }
+      }
+    }
+
+    public string PathUpdateFile => PathSaveFolder + "\\update" + VersionNow.Version + ".txt";
+
+    public string PathSaveFolder
+    {
+      get
+      {
+        string text = BaseSavePath + "\\update_" + "EN" + "[" + "STD" + "64" + "]" + EditionType;
+        if (NotifyMode && VersionNew != null)
+        {
+          text = text + " " + VersionNew.VersionName;
+        }
+        return text;
+      }
+    }
+
+    public string MachineName => HttpUtility.UrlEncode(Environment.MachineName);
+
+    public string UserName => HttpUtility.UrlEncode(Environment.UserName);
+
+    public string AccountName
+    {
+      get
+      {
+        string text = Environment.UserDomainName;
+        string text2 = Environment.UserName;
+        string path = "WinNT://" + text + "/" + text2;
+        string value = text2;
+        try
+        {
+          DirectoryEntry directoryEntry = new DirectoryEntry(path);
+          if (directoryEntry != null)
+          {
+            value = directoryEntry.Properties["FullName"].Value.ToString();
+          }
+        }
+        catch (Exception)
+        {
+        }
+        return HttpUtility.UrlEncode(value);
+      }
+    }
+
+    private bool Request(string postData, ref string responseText)
+    {
+      bool flag = false;
+      try
+      {
+        HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(ServerUrl + "update/update.aspx");
+        IWebProxy proxy;
+        if ((proxy = internetInfos.GetProxy()) != null)
+        {
+          httpWebRequest.Proxy = proxy;
+        }
+        httpWebRequest.Method = "POST";
+        httpWebRequest.ContentType = "application/x-www-form-urlencoded";
+        byte[] bytes = new ASCIIEncoding().GetBytes(postData);
+        httpWebRequest.ContentLength = bytes.Length;
+        Stream requestStream = httpWebRequest.GetRequestStream();
+        requestStream.Write(bytes, 0, bytes.Length);
+        requestStream.Close();
+        HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+        requestStream = httpWebResponse.GetResponseStream();
+        StreamReader streamReader = new StreamReader(requestStream, Encoding.UTF8);
+        responseText = streamReader.ReadToEnd();
+        streamReader.Close();
+        requestStream.Close();
+        httpWebResponse.Close();
+        flag = true;
+      }
+      catch (Exception ex)
+      {
+        responseText = ex.Message;
+        flag = false;
+      }
+      if (msgShow)
+      {
+        MessageBox.Show(this, "Request:\n" + ServerUrl + "\n\npostData\n" + postData, "Rebro Update");
+        MessageBox.Show(this, "Request:\n" + ServerUrl + "\n\nres\n" + flag, "Rebro Update");
+        MessageBox.Show(this, "Request:\n" + ServerUrl + "\n\nresponseText\n" + responseText, "Rebro Update");
+      }
+      return flag;
+    }
+
+    private bool RequestFile(string postData, string savePath)
+    {
+      bool result = false;
+      try
+      {
+        HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(ServerUrl + "update/update.aspx");
+        IWebProxy proxy;
+        if ((proxy = internetInfos.GetProxy()) != null)
+        {
+          httpWebRequest.Proxy = proxy;
+        }
+        httpWebRequest.Method = "POST";
+        httpWebRequest.ContentType = "application/x-www-form-urlencoded";
+        byte[] bytes = new ASCIIEncoding().GetBytes(postData);
+        httpWebRequest.ContentLength = bytes.Length;
+        Stream requestStream = httpWebRequest.GetRequestStream();
+        requestStream.Write(bytes, 0, bytes.Length);
+        requestStream.Close();
+        HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+        FileStream fileStream = new FileStream(savePath, FileMode.Create);
+        requestStream = httpWebResponse.GetResponseStream();
+        byte[] buffer = new byte[10240];
+        int num = 0;
+        do
+        {
+          num = requestStream.Read(buffer, 0, buffer.Length);
+          fileStream.Write(buffer, 0, num);
+          Application.DoEvents();
+        }
+        while (num != 0);
+        result = (10240 < fileStream.Length);
+        fileStream.Close();
+        requestStream.Close();
+        httpWebResponse.Close();
+      }
+      catch (Exception)
+      {
+      }
+      return result;
+    }
+
+    private VersionInfo DownloadNewVersion()
+    {
+      if (string.IsNullOrEmpty(ShellType))
+      {
+        return null;
+      }
+      string text = string.Format("guid={0}", internetInfos.GUID);
+      object[] array = new object[7]
+      {
+        "DownloadNewVersion",
+        ProtectorNo,
+        RebroBit,
+        ShellType,
+        EditionType,
+        VersionNow.Version,
+        CrackMessage
+      };
+      text += string.Format("&actiontype={0}&protectorNo={1}&rebroBit={2}&shellType={3}&rebroType={4}&versionOld={5}&crCode={6}", array);
+      if (RebroType != "VIEW")
+      {
+        text += string.Format("&machineName={0}&userName={1}&accountName={2}", MachineName, UserName, AccountName);
+      }
+      VersionInfo versionInfo = null;
+      try
+      {
+        string responseText = null;
+        if (Request(text, ref responseText))
+        {
+          char[] separator = new char[1]
+          {
+            '\n'
+          };
+          string[] array2 = responseText.Split(separator);
+          if (3 < array2.Length && array2[0] == "DownloadNewVersion" && array2[1] == "OK" && int.Parse(array2[2]) > 0)
+          {
+            separator = new char[1]
+            {
+              ','
+            };
+            string[] array3 = array2[3].Split(separator);
+            if (array3 != null && 2 < array3.Length)
+            {
+              versionInfo = new VersionInfo();
+              versionInfo.Version = array3[0];
+              versionInfo.VersionName = array3[1];
+              DateTime versionDate = DateTime.Parse(array3[2]);
+              versionInfo.VersionDate = versionDate;
+            }
+          }
+        }
+      }
+      catch (Exception)
+      {
+        versionInfo = null;
+      }
+      return versionInfo;
+    }
+
+    private UploadItem[] DownloadUploadList()
+    {
+      string text = string.Format("guid={0}", internetInfos.GUID);
+      object[] array = new object[7]
+      {
+        "DownloadUpdateList",
+        ProtectorNo,
+        RebroBit,
+        ShellType,
+        EditionType,
+        VersionNow.Version,
+        VersionNew.Version
+      };
+      text += string.Format("&actiontype={0}&protectorNo={1}&rebroBit={2}&shellType={3}&rebroType={4}&versionOld={5}&versionNew={6}", array);
+      if (RebroType != "VIEW")
+      {
+        text += string.Format("&machineName={0}&userName={1}&accountName={2}", MachineName, UserName, AccountName);
+      }
+      List<UploadItem> list = new List<UploadItem>();
+      try
+      {
+        string responseText = null;
+        if (Request(text, ref responseText))
+        {
+          char[] separator = new char[1]
+          {
+            '\n'
+          };
+          string[] array2 = responseText.Split(separator);
+          int num = 0;
+          if (2 < array2.Length && array2[0] == "DownloadUpdateList" && array2[1] == "OK")
+          {
+            num = int.Parse(array2[2]);
+          }
+          int i = 3;
+          for (int j = 0; j < num; j++)
+          {
+            UploadItem uploadItem = new UploadItem();
+            uploadItem.VerNew.Version = VersionNew.Version;
+            list.Add(uploadItem);
+            for (; i < array2.Length; i++)
+            {
+              separator = new char[1]
+              {
+                '\t'
+              };
+              string[] array3 = array2[i].Split(separator);
+              if (array3 != null && 3 <= array3.Length)
+              {
+                if (int.Parse(array3[0]) > j)
+                {
+                  i--;
+                  break;
+                }
+                if (int.Parse(array3[0]) != j)
+                {
+                  continue;
+                }
+                string text2 = array3[1];
+                string text3 = array3[2];
+                if (!string.IsNullOrEmpty(text2) && !string.IsNullOrEmpty(text3))
+                {
+                  if (text2 == "FileName")
+                  {
+                    uploadItem.FileName = text3;
+                  }
+                  else if (text2 == "FileByte")
+                  {
+                    uploadItem.FileByte = double.Parse(text3);
+                  }
+                  else if (text2 == "VerNew")
+                  {
+                    uploadItem.VerNew.Version = text3;
+                  }
+                  else if (text2 == "VerNotCheck")
+                  {
+                    uploadItem.VerNotCheck = (text3.ToUpper() == "TRUE");
+                  }
+                  else if (text2 == "InstNotWait")
+                  {
+                    uploadItem.InstNotWait = (text3.ToUpper() == "TRUE");
+                  }
+                  else if (text2 == "InstNotCheck")
+                  {
+                    uploadItem.InstNotCheck = (text3.ToUpper() == "TRUE");
+                  }
+                  else if (text2 == "InstNotArg")
+                  {
+                    uploadItem.InstNotArg = (text3.ToUpper() == "TRUE");
+                  }
+                  else if (text2 == "InstArg")
+                  {
+                    uploadItem.InstArg = text3;
+                  }
+                  else if (text2 == "InstRes")
+                  {
+                    uploadItem.InstRes = text3;
+                  }
+                  else if (text2 == "DlgClose")
+                  {
+                    uploadItem.DlgClose = (text3.ToUpper() == "TRUE");
+                  }
+                  else if (text2 == "DlgMsg")
+                  {
+                    uploadItem.DlgMsg = text3;
+                  }
+                }
+              }
+            }
+          }
+        }
+      }
+      catch (Exception)
+      {
+        list.Clear();
+      }
+      return list.ToArray();
+    }
+
+    private string DownloadInstaller(string keyItem, int itemIndex, UploadItem uploadItem)
+    {
+      string text = string.Format("guid={0}", internetInfos.GUID);
+      object[] array = new object[9]
+      {
+        "DownloadInstaller",
+        ProtectorNo,
+        RebroBit,
+        ShellType,
+        EditionType,
+        VersionNow.Version,
+        VersionNew.Version,
+        itemIndex,
+        uploadItem.FileName
+      };
+      text += string.Format("&actiontype={0}&protectorNo={1}&rebroBit={2}&shellType={3}&rebroType={4}&versionOld={5}&versionNew={6}&itemIndex={7}&fileName={8}", array);
+      if (RebroType != "VIEW")
+      {
+        text += string.Format("&machineName={0}&userName={1}&accountName={2}", MachineName, UserName, AccountName);
+      }
+      string text2 = keyItem + ".1." + uploadItem.FileName;
+      if (!IsInsideFolder(text2, PathSaveFolder))
+      {
+        return null;
+      }
+      if (RequestFile(text, text2))
+      {
+        return text2;
+      }
+      return null;
+    }
+
+    private static bool IsInsideFolder(string path, string folder)
+    {
+      try
+      {
+        string root = Path.GetFullPath(folder).TrimEnd('\\', '/') + "\\";
+        return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
+      }
+      catch (Exception)
+      {
+        return false;
+      }
+    }
+
+    private void SendLog(ERR_CODE errCode)
+    {
+      string str = errCode.ToString();
+      if (errCode == ERR_CODE.ER10_RES && !string.IsNullOrEmpty(ExistCode))
+      {
+        str = str + ":" + ExistCode;
+      }
+      string text = VersionNow?.Version ?? "";
+      string text2 = VersionNew?.Version ?? "";
+      string text3 = VersionLast?.Version ?? "";
+      string text4 = string.Format("guid={0}", internetInfos.GUID);
+      object[] array = new object[11]
+      {
+        "SendLog",
+        ProtectorNo,
+        RebroBit,
+        ShellType,
+        EditionType,
+        text,
+        text2,
+        text3,
+        str,
+        DownLoadItemIndex,
+        DownLoadItemCount
+      };
+      text4 += string.Format("&actiontype={0}&protectorNo={1}&rebroBit={2}&shellType={3}&rebroType={4}&versionOld={5}" + "&versionNew={6}&versionLast={7}&errCode={8}&itemIndex={9}&itemCount={10}", array);
+      if (RebroType != "VIEW")
+      {
+        text4 += string.Format("&machineName={0}&userName={1}&accountName={2}", MachineName, UserName, AccountName);
+      }
+      string responseText = null;
+      Request(text4, ref responseText);
+    }
+
+    private string GetErrMessage(ERR_CODE errCode)
+    {
+      string result = "";
+      switch (errCode)
+      {
+        case ERR_CODE.SUCCESS:
+          result = "Update was completed.\n";
+          result += "Start Rebro.";
+          break;
+        case ERR_CODE.REBRO_CLOSE:
+          result = "Rebro could not be finished.\n";
+          result += "During processing, or DIALOG is opened?\n";
+          result += "Rebro is used in different Windows account.\n";
+          result += "Please start update again after finishing Rebro.";
+          break;
+        case ERR_CODE.ER1_ADMIN:
+          result = "Failed in update.\n";
+          result += "[ER1] Please carry out update by a user with administrator permission.";
+          break;
+        case ERR_CODE.ER2_VERSION:
+          result = "Failed in update.\n";
+          result += "[ER2] Version after update is unjust.";
+          break;
+        case ERR_CODE.ER3_DOWNLOAD:
+          result = "Failed in update.\n";
+          result += "[ER3] Failed in downloading of update file.";
+          break;
+        case ERR_CODE.ER4_RUN:
+          result = "Failed in update.\n";
+          result += "[ER4] Failed in practice of update.";
+          break;
+        case ERR_CODE.ER5_TIMEOUT:
+          result = "Failed in update.\n";
+          result += "[ER5] Update did time-out.";
+          break;
+        case ERR_CODE.ER6_LIST:
+          result = "Failed in update.\n";
+          result += "[ER6] failed in obtaining of update list.";
+          break;
+        case ERR_CODE.ER7_RUNUPDATE:
+          result = "Failed in update.\n";
+          result += "[ER7] Failed in practice of RebroViewerUpdate.\n";
+          result += "　　UAC (user account control) might be refused.";
+          break;
+        case ERR_CODE.ER8_NULLUPDATE:
+          result = "Failed in update.\n";
+          result += "[ER8] failed in monitoring of RebroViewerUpdate.";
+          break;
+        case ERR_CODE.ER9_VERSIONNULL:
+          result = "Failed in update.\n";
+          result += "[ER9] Failed in acquisition of version.";
+          break;
+        case ERR_CODE.ER10_RES:
+          result = "Failed in update.\n";
+          if (ExistCode == "1618")
+          {
+            result = result + "[ER10] There is possibility that other application. is installing.\n" + "　　After confirmation, please start update again.";
+          }
+          else
+          {
+            if (!string.IsNullOrEmpty(ExistCode))
+            {
+              ExistCode = ":" + ExistCode;
+            }
+            result = result + "[ER10" + ExistCode + "]" + "Update was not installed properly.";
+          }
+          break;
+        case ERR_CODE.ER11_INI:
+          result = "Failed in update.\n";
+          result += "[ER11] failed in obtainin of update information.";
+          break;
+      }
+      return result;
+    }
+
+    private void SetServerUrl()
+    {
+      CommunicationSuccess = false;
+      string text = urls[0];
+      foreach (string current in urls)
+      {
+        ServerUrl = current;
+        string postData = string.Format("actiontype={0}&rebroBit={1}&shellType={2}&rebroType={3}", "ConnectionCheck", RebroBit, ShellType, EditionType);
+        string responseText = null;
+        if (Request(postData, ref responseText))
+        {
+          if (responseText == "ConnectionSucsess")
+          {
+            CommunicationSuccess = true;
+            text = current;
+            serverFull = false;
+            break;
+          }
+          if (responseText == "ConnectionServerFull")
+          {
+            CommunicationSuccess = true;
+            text = current;
+            serverFull = true;
+          }
+        }
+      }
+      ServerUrl = text;
+    }
+
+    private void SetDialogForm()
+    {
+      if (NotifyMode)
+      {
+        buttonNotify.Visible = true;
+        buttonUpload.Visible = false;
+        splitContainerUpdate.Panel2Collapsed = true;
+      }
+      else
+      {
+        buttonNotify.Visible = false;
+        buttonUpload.Visible = true;
+        buttonUpload.Enabled = ExistNewFile;
+        splitContainerUpdate.Panel2Collapsed = !ExistNewFile;
+        if (ExistNewFile)
+        {
+          labelOld.Text = "・" + VersionNow.VersionName;
+          labelNew.Text = "・" + VersionNew.VersionName;
+        }
+      }
+      string text = null;
+      if (CommunicationSuccess)
+      {
+        text = ServerUrl + "update_html/";
+        if (ExistNewFile)
+        {
+          text += VersionNew.Version;
+        }
+        else
+        {
+          text += VersionNow.Version;
+        }
+        text = text + "/[" + ShellType + "][" + RebroBit + "]/";
+        text += VersionNow.Version + ".htm";
+        webBrowser1.Url = new Uri(text, UriKind.Absolute);
+      }
+      else
+      {
+        webBrowser1.Url = new Uri("file:" + Application.StartupPath + "\\CommunicationErr.htm", UriKind.Absolute);
+      }
+      text = "";
+      string text3 = "";
+      string flugDate = "";
+      GetUpdateFileFlug(PathUpdateFile, ref text, ref text3, ref flugDate);
+      labelUpdateBefore.Text = "";
+      switch (text)
+      {
+        case "Day":
+          labelUpdateBefore.Text = string.Format("\"Notify again after a day,\" was chosen at time of end of last time.({0})", flugDate);
+          break;
+        case "Week":
+          labelUpdateBefore.Text = string.Format("\"Notify again one week later, \"was chosen at the time of the end of last time.({0})", flugDate);
+          break;
+        case "New":
+          labelUpdateBefore.Text = string.Format("\"Did not notify until new update, \"was notified of, was chosen at time of end of last time.({0})", flugDate);
+          break;
+        case "NOTIFY":
+          labelUpdateBefore.Text = string.Format("Last time ({0}) \"Open notice\" was selected.", flugDate);
+          break;
+      }
+      splitContainerBfMsg.Panel2Collapsed = string.IsNullOrEmpty(labelUpdateBefore.Text);
+    }
+
+    private void FormClosedUpdate()
+    {
+      if (!StartMenu && ExistNewFile && DialogResult != DialogResult.OK)
+      {
+        NextDateDialog nextDateDialog = new NextDateDialog();
+        nextDateDialog.VersionNew = VersionNew.Version;
+        nextDateDialog.Text = Text;
+        if (nextDateDialog.ShowDialog(this) == DialogResult.OK)
+        {
+          SaveHistoryFile(PathUpdateFile, VersionNew, nextDateDialog.NextType, nextDateDialog.NextValue);
+        }
+      }
+    }
+
+    private void FormClosedNotify()
+    {
+      if (OpenedNotify)
+      {
+        SaveHistoryFile(PathUpdateFile, VersionNew, "NOTIFY", VersionNew.VersionName);
+      }
+      else if (!StartMenu && DialogResult != DialogResult.OK)
+      {
+        NextDateDialog nextDateDialog = new NextDateDialog();
+        nextDateDialog.VersionNew = VersionNew.Version;
+        nextDateDialog.Text = Text;
+        if (nextDateDialog.ShowDialog(this) == DialogResult.OK)
+        {
+          SaveHistoryFile(PathUpdateFile, VersionNew, nextDateDialog.NextType, nextDateDialog.NextValue);
+        }
+      }
+    }
+
+    private static void SaveHistoryFile(string pathUpdateFile, VersionInfo versionNew, string nextType, string nextValue)
+    {
+      StreamWriter streamWriter = null;
+      try
+      {
+        streamWriter = new StreamWriter(pathUpdateFile, append: false, Encoding.UTF8);
+        string str = ",";
+        streamWriter.WriteLine(versionNew.Version + str + versionNew.VersionName + str + versionNew.VersionDate + str + nextType + str + nextValue + str + DateTime.Now.ToString("yyyy/MM/dd"));
+      }
+      catch (Exception)
+      {
+      }
+      if (streamWriter != null)
+      {
+        streamWriter.Close();
+      }
+    }
+
+    private static bool GetUpdateFileFlug(string pathUpdateFile, ref string flugType, ref string flugValue, ref string flugDate)
+    {
+      VersionInfo versionInfo = null;
+      StreamReader streamReader = null;
+      try
+      {
+        if (File.Exists(pathUpdateFile))
+        {
+          streamReader = new StreamReader(pathUpdateFile, Encoding.UTF8);
+          string text = null;
+          while (true)
+          {
+            text = streamReader.ReadLine();
+            if (text == null)
+            {
+              break;
+            }
+            if (!string.IsNullOrEmpty(text))
+            {
+              char[] separator = new char[1]
+              {
+                ','
+              };
+              string[] array = text.Split(separator);
+              if (5 < array.Length)
+              {
+                versionInfo = new VersionInfo();
+                versionInfo.Version = array[0];
+                versionInfo.VersionName = array[1];
+                DateTime versionDate = DateTime.Parse(array[2]);
+                versionInfo.VersionDate = versionDate;
+                flugType = array[3];
+                flugValue = array[4];
+                flugDate = array[5];
+              }
+            }
+          }
+        }
+      }
+      catch (Exception)
+      {
+        versionInfo = null;
+      }
+      finally
+      {
+        if (streamReader != null)
+        {
+          streamReader.Close();
+        }
+      }
+      return versionInfo != null;
+    }
+
+    private bool IsNewVersion(VersionInfo versionNow, VersionInfo versionNew)
+    {
+      bool result = false;
+      if (versionNow != null && versionNew != null)
+      {
+        int version = versionNow.Version1;
+        int version2 = versionNew.Version1;
+        if (version < version2 || (version == version2 && versionNow.Version2 < versionNew.Version2) || (version == version2 && versionNow.Version2 == versionNew.Version2 && versionNow.Version3 < versionNew.Version3) || (version == version2 && versionNow.Version2 == versionNew.Version2 && versionNow.Version3 == versionNew.Version3 && versionNow.Version4 < versionNew.Version4))
+        {
+          result = true;
+        }
+      }
+      return result;
+    }
+
+    private ERR_CODE ProcInstalle()
+    {
+      DeleteFile(allFile: false);
+      UploadItem[] array = DownloadUploadList();
+      if (array != null && array.Length != 0)
+      {
+        string fileName = Application.StartupPath + "\\RebroUpdate.exe";
+        string path = PathSaveFolder + "\\" + VersionNew.Version;
+        Process process = null;
+        try
+        {
+          string arguments = $"\"{path}\" \"{array.Length}\"";
+          process = Process.Start(fileName, arguments);
+        }
+        catch (Exception)
+        {
+          process = null;
+        }
+        if (process == null)
+        {
+          return ERR_CODE.ER7_RUNUPDATE;
+        }
+        bool flag = false;
+        while (!process.HasExited && !File.Exists(path + ".admin"))
+        {
+          if (File.Exists(path + ".user"))
+          {
+            flag = true;
+            process.Close();
+            process = null;
+          }
+          Thread.Sleep(100);
+          if (process == null)
+          {
+            break;
+          }
+        }
+        if (flag)
+        {
+          return ERR_CODE.ER1_ADMIN;
+        }
+        DownLoadItemCount = array.Length;
+        DownLoadItemIndex = 0;
+        while (DownLoadItemIndex < DownLoadItemCount)
+        {
+          if (process == null || process.HasExited)
+          {
+            return ERR_CODE.ER8_NULLUPDATE;
+          }
+          string text = path + "[" + DownLoadItemIndex + "]";
+          int downLoadItemIndex = DownLoadItemIndex;
+          UploadItem uploadItem = array[downLoadItemIndex];
+          labelMsg.Text = "Under downloading" + "(" + (downLoadItemIndex + 1) + "/" + array.Length + ")";
+          string text2 = DownloadInstaller(text, DownLoadItemIndex, uploadItem);
+          if (string.IsNullOrEmpty(text2) || !File.Exists(text2))
+          {
+            WriteFile(text + ".2.dlerr", new string[0]);
+            return ERR_CODE.ER3_DOWNLOAD;
+          }
+          labelMsg.Text = "Under installation" + "(" + (DownLoadItemIndex + 1) + "/" + array.Length + ")";
+          string[] line = new string[7]
+          {
+            "FileName\t" + uploadItem.FileName,
+            "InstNotWait\t" + uploadItem.InstNotWait,
+            "InstNotCheck\t" + uploadItem.InstNotCheck,
+            "InstNotArg\t" + uploadItem.InstNotArg,
+            "InstArg\t" + uploadItem.InstArg,
+            "InstRes\t" + uploadItem.InstRes,
+            "DlgClose\t" + uploadItem.DlgClose
+          };
+          WriteFile(text + ".3.ini", line);
+          line = new string[0];
+          WriteFile(text + ".2.dlsuc", line);
+          while (!process.HasExited && !File.Exists(text + ".4.runsuc"))
+          {
+            if (File.Exists(text + ".4.runerr"))
+            {
+              return ERR_CODE.ER4_RUN;
+            }
+            if (File.Exists(text + ".4.reserr"))
+            {
+              try
+              {
+                StreamReader streamReader = new StreamReader(text + ".4.existcode", Encoding.UTF8);
+                ExistCode = streamReader.ReadToEnd().Trim();
+                streamReader.Close();
+              }
+              catch (Exception)
+              {
+              }
+              return ERR_CODE.ER10_RES;
+            }
+            if (File.Exists(text + ".4.inierr"))
+            {
+              return ERR_CODE.ER11_INI;
+            }
+            if (File.Exists(text + ".4.timeout"))
+            {
+              return ERR_CODE.ER5_TIMEOUT;
+            }
+            Application.DoEvents();
+          }
+          if (uploadItem.DlgClose)
+          {
+            if (File.Exists(text + ".4.runerr"))
+            {
+              return ERR_CODE.ER4_RUN;
+            }
+            if (File.Exists(text + ".4.reserr"))
+            {
+              return ERR_CODE.ER10_RES;
+            }
+            if (File.Exists(text + ".4.inierr"))
+            {
+              return ERR_CODE.ER11_INI;
+            }
+            if (File.Exists(text + ".4.timeout"))
+            {
+              return ERR_CODE.ER5_TIMEOUT;
+            }
+            return ERR_CODE.DLG_CLOSE;
+          }
+          if (!uploadItem.VerNotCheck)
+          {
+            try
+            {
+              FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(PathRebro);
+              VersionLast = new VersionInfo();
+              VersionLast.Version1 = versionInfo.FileMajorPart;
+              VersionLast.Version2 = versionInfo.FileMinorPart;
+              VersionLast.Version3 = versionInfo.FileBuildPart;
+              VersionLast.Version4 = versionInfo.FilePrivatePart;
+              VersionLast.VersionName = versionInfo.ProductVersion;
+              if (VersionLast.Version != uploadItem.VerNew.Version)
+              {
+                return ERR_CODE.ER2_VERSION;
+              }
+            }
+            catch (Exception)
+            {
+              return ERR_CODE.ER9_VERSIONNULL;
+            }
+          }
+          DownLoadItemIndex++;
+        }
+        if (process != null)
+        {
+          process.Close();
+        }
+        DeleteFile(allFile: true);
+        try
+        {
+          Directory.Delete(PathSaveFolder);
+        }
+        catch (Exception)
+        {
+        }
+        return ERR_CODE.SUCCESS;
+      }
+      return ERR_CODE.ER6_LIST;
+    }
+
+    private void WriteFile(string file, params string[] line)
+    {
+      StreamWriter streamWriter = null;
+      try
+      {
+        streamWriter = new StreamWriter(file, append: false, Encoding.UTF8);
+        for (int i = 0; line != null && i < line.Length; i++)
+        {
+          streamWriter.WriteLine(line[i]);
+        }
+      }
+      catch (Exception)
+      {
+      }
+      if (streamWriter != null)
+      {
+        streamWriter.Close();
+      }
+    }
+
+    private void DeleteFile(bool allFile)
+    {
+      VersionInfo versionInfo = VersionNew;
+      if (versionInfo != null)
+      {
+        string[] files = Directory.GetFiles(PathSaveFolder, "*");
+        if (!allFile)
+        {
+          files = Directory.GetFiles(PathSaveFolder, versionInfo.Version + "*");
+        }
+        string[] array = files;
+        foreach (string path in array)
+        {
+          try
+          {
+            File.Delete(path);
+          }
+          catch (Exception)
+          {
+          }
+        }
+      }
+    }
+
+    internal bool IsNeedShowDialog()
+    {
+      try
+      {
+        VersionInfo versionNew = DownloadNewVersion();
+        VersionNew = versionNew;
+        ExistNewFile = IsNewVersion(VersionNow, versionNew);
+        if (VersionNew != null)
+        {
+          if (NotifyMode = VersionNew.VersionName.Contains("NOTIFY"))
+          {
+            if (!Directory.Exists(PathSaveFolder))
+            {
+              Directory.CreateDirectory(PathSaveFolder);
+            }
+            Text = "Notice";
+          }
+        }
+        else
+        {
+          NotifyMode = false;
+        }
+        if (StartMenu)
+        {
+          return true;
+        }
+        if (!ExistNewFile)
+        {
+          return false;
+        }
+        string text = "";
+        string text2 = text;
+        string text3 = text;
+        string flugDate = text;
+        GetUpdateFileFlug(PathUpdateFile, ref text2, ref text3, ref flugDate);
+        if (text2 == "Day")
+        {
+          DateTime date = DateTime.Parse(text3).AddDays(1.0).Date;
+          if (DateTime.Now.Date < date)
+          {
+            return false;
+          }
+        }
+        if (text2 == "Week")
+        {
+          DateTime date = DateTime.Parse(text3).AddDays(7.0).Date;
+          if (DateTime.Now.Date < date)
+          {
+            return false;
+          }
+        }
+        if (NotifyMode && text2 == "NOTIFY")
+        {
+          return false;
+        }
+        if (text2 == "New")
+        {
+          VersionInfo versionNow = new VersionInfo
+          {
+            Version = text3
+          };
+          if (!IsNewVersion(versionNow, VersionNew))
+          {
+            return false;
+          }
+        }
+        return true;
+      }
+      catch (Exception)
+      {
+      }
+      return true;
+    }
+
+    private void buttonSetting_Click(object sender, EventArgs e)
+    {
+      InternetDialog internetDialog = new InternetDialog();
+      internetDialog.InternetInfos = internetInfos;
+      if (internetDialog.ShowDialog(this) == DialogResult.OK)
+      {
+        SetServerUrl();
+        IsNeedShowDialog();
+        SetDialogForm();
+      }
+    }
+
+    private void buttonUpload_Click(object sender, EventArgs e)
+    {
+      if (serverFull)
+      {
+        MessageBox.Show(this, "Because a server is crowded, can not update.\nFinish update dialogue, and please do at time of start on next time.", "Rebro Update");
+        return;
+      }
+      TopMost = false;
+      buttonUpload.Enabled = false;
+      buttonCancel.Enabled = false;
+      buttonSetting.Enabled = false;
+      labelMsg.Text = "Under ending Rebro";
+      MessageBox.Show(this, "Start update.\r\nWhen Rebro is starting, please push start button again after being finished.", "Rebro Update");
+      List<Process> list = new List<Process>();
+      if (RebroType == "LDK")
+      {
+        list.AddRange(Process.GetProcessesByName("Rebro"));
+        list.AddRange(Process.GetProcessesByName("Rebro-E"));
+        list.AddRange(Process.GetProcessesByName("Rebro-A"));
+        list.AddRange(Process.GetProcessesByName("Rebro-D"));
+      }
+      else
+      {
+        list.AddRange(Process.GetProcessesByName("Rebro" + RebroType));
+      }
+      labelMsg.Visible = true;
+      pictureBoxArrow1_.Visible = true;
+      pictureBoxArrow1.Visible = false;
+      bool flag = true;
+      try
+      {
+        foreach (Process item in list)
+        {
+          item.CloseMainWindow();
+        }
+      }
+      catch (Exception)
+      {
+        flag = false;
+      }
+      try
+      {
+        foreach (Process item2 in list)
+        {
+          if (!item2.HasExited && !item2.WaitForExit(5000))
+          {
+            flag = false;
+            break;
+          }
+          item2.Close();
+        }
+      }
+      catch (Exception)
+      {
+        flag = false;
+      }
+      ERR_CODE eRR_CODE;
+      if (flag)
+      {
+        eRR_CODE = ProcInstalle();
+        try
+        {
+          FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(PathRebro);
+          VersionLast = new VersionInfo();
+          VersionLast.Version1 = versionInfo.FileMajorPart;
+          VersionLast.Version2 = versionInfo.FileMinorPart;
+          VersionLast.Version3 = versionInfo.FileBuildPart;
+          VersionLast.Version4 = versionInfo.FilePrivatePart;
+          VersionLast.VersionName = versionInfo.ProductVersion;
+        }
+        catch (Exception)
+        {
+        }
+        SendLog(eRR_CODE);
+      }
+      else
+      {
+        eRR_CODE = ERR_CODE.REBRO_CLOSE;
+      }
+      buttonUpload.Enabled = true;
+      buttonCancel.Enabled = true;
+      buttonSetting.Enabled = true;
+      pictureBoxArrow1_.Visible = false;
+      pictureBoxArrow1.Visible = true;
+      labelMsg.Visible = false;
+      if (eRR_CODE == ERR_CODE.DLG_CLOSE)
+      {
+        Close();
+        return;
+      }
+      MessageBox.Show(this, GetErrMessage(eRR_CODE), "Rebro Update");
+      if (eRR_CODE == ERR_CODE.SUCCESS)
+      {
+        string text;
+        if (RebroType == "LDK")
+        {
+          text = Application.StartupPath + "\\RebroLauncher.exe";
+        }
+        else
+        {
+          text = PathRebro;
+        }
+        if (File.Exists(text))
+        {
+          Process.Start(text);
+        }
+        Close();
+      }
+    }
+
+    private void buttonNotify_Click(object sender, EventArgs e)
+    {
+      UploadItem[] array = DownloadUploadList();
+      if (array != null && array.Length != 0)
+      {
+        for (int i = 0; i < array.Length; i++)
+        {
+          try
+          {
+            string fileName = array[i].FileName;
+            new Process
+            {
+              StartInfo = new ProcessStartInfo
+              {
+                FileName = fileName
+              }
+            }.Start();
+            OpenedNotify = true;
+          }
+          catch (Exception ex)
+          {
+            MessageBox.Show(this, ex.Message, "Notice");
+          }
+        }
+        Close();
+      }
+      else
+      {
+        MessageBox.Show(this, GetErrMessage(ERR_CODE.ER6_LIST), "Notice");
+        Close();
+      }
+    }
+
+    private void buttonCancel_Click(object sender, EventArgs e)
+    {
+      Close();
+    }
+
+    private void UpdateDialog_Load(object sender, EventArgs e)
+    {
+      Text = "Rebro Update";
+      if (NotifyMode)
+      {
+        Text = "Notice";
+      }
+      TopMost = !StartMenu;
+      SetDialogForm();
+    }
+
+    private void UpdateDialog_FormClosed(object sender, FormClosedEventArgs e)
+    {
+      if (NotifyMode)
+      {
+        FormClosedNotify();
+      }
+      else
+      {
+        FormClosedUpdate();
+      }
+    }
+
+    private void WebBrowser1_NewWindow(object sender, CancelEventArgs e)
+    {
+      e.Cancel = true;
+      try
+      {
+        Process.Start(webBrowser1.StatusText);
+      }
+      catch (Exception)
+      {
+      }
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+      if (disposing)
+      {
+        try
+        {
+          DisposeComponents();
+        }
+        finally
+        {
+          base.Dispose(true);
+        }
+      }
+      else
+      {
+        base.Dispose(false);
+      }
+    }
+  }
+}
