@@ -1,4 +1,3 @@
-using HalApplicationConfig;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -648,7 +647,7 @@ namespace RebroUp
     {
       try
       {
-        string root = Path.GetFullPath(folder).TrimEnd('\\', '/') + "\\";
+        string root = Path.GetFullPath(folder).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
         return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
       }
       catch (Exception)
@@ -833,7 +832,7 @@ namespace RebroUp
       }
       else
       {
-        webBrowser1.Url = new Uri("file:" + Application.StartupPath + "\\CommunicationErr.htm", UriKind.Absolute);
+        webBrowser1.Url = new Uri(Application.StartupPath + "\\CommunicationErr.htm", UriKind.Absolute);
       }
       text = "";
       string text3 = "";
