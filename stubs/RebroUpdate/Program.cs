@@ -73,7 +73,7 @@ class RebroUpdate
     {
       ProcessStartInfo startInfo = new ProcessStartInfo(fileName, instArg);
       startInfo.UseShellExecute = false;
-      startInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+      startInfo.WorkingDirectory = Path.GetDirectoryName(typeof(RebroUpdate).Assembly.Location.Replace('\\', Path.DirectorySeparatorChar));
       process = Process.Start(startInfo);
     }
     catch (Exception)
