@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
@@ -59,6 +60,36 @@ namespace RebroUp.Tests
         windows.Clear();
         Assert.Equal(0, Harness.Run(args, form => form.Close(), windows, new List<string>()));
         Assert.Empty(windows);
+      }
+    }
+    [Fact]
+    public void DebugFileReplacesTheArgumentsAndMsgFileShowsTheRequests()
+    {
+      string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+      string data = Harness.NewFolder();
+      string aids = Path.Combine(data, "TALDEVIA Systems", "Rebro UpdateData");
+      Directory.CreateDirectory(aids);
+      using (Server server = new Server("02.00.00.00,2.0.0,2026/12/01"))
+      {
+        File.WriteAllLines(Path.Combine(aids, "Debug.txt"), new string[] { "1", "", "", "", "", "", "", "", server.Url });
+        File.WriteAllText(Path.Combine(aids, "Msg.txt"), "");
+        List<string> messages = new List<string>();
+        string newVersion = null;
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
+        try
+        {
+          Harness.Run(Harness.Args("2", "01.00.00.00", Harness.NewFolder(), "http://127.0.0.1:" + Harness.FreePort() + "/"), form =>
+          {
+            newVersion = Harness.Find<Label>(form, "labelNew").Text;
+            form.Close();
+          }, new List<Form>(), messages);
+        }
+        finally
+        {
+          Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+        }
+        Assert.Equal("・2.0.0", newVersion);
+        Assert.Contains("Request:\n" + server.Url + "\n\nresponseText\nConnectionSucsess", messages);
       }
     }
   }

@@ -167,7 +167,7 @@ namespace RebroUp
         if (File.Exists(debugPath))
         {
           string[] originalArgs = args;
-          args = new string[8];
+          args = new string[9];
           StreamReader streamReader = null;
           try
           {
