@@ -80,7 +80,6 @@ namespace RebroUp.Tests
       Assert.DoesNotContain("secret", after);
       Assert.DoesNotContain("<ProxyUserPswd>\n", after);
       Assert.Contains(before.Substring(before.IndexOf("<GUID>")), after);
-      proxy.Stop();
     }
   }
 }
