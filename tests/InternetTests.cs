@@ -11,14 +11,11 @@ namespace RebroUp.Tests
 {
   public class InternetTests
   {
-    [Fact]
-    public void SettingsKeepTheProxyAndTheReconnectGoesThroughIt()
+    // A proxy that records each request line and answers the connection check; returns its port.
+    static string StartProxy(List<string> requests)
     {
-      // A proxy that records each request line and answers the connection check.
       TcpListener proxy = new TcpListener(IPAddress.Loopback, 0);
       proxy.Start();
-      string proxyPort = ((IPEndPoint)proxy.LocalEndpoint).Port.ToString();
-      List<string> requests = new List<string>();
       new Thread(() =>
       {
         while (true)
@@ -38,6 +35,14 @@ namespace RebroUp.Tests
           }
         }
       }) { IsBackground = true }.Start();
+      return ((IPEndPoint)proxy.LocalEndpoint).Port.ToString();
+    }
+
+    [Fact]
+    public void SettingsKeepTheProxyAndTheReconnectGoesThroughIt()
+    {
+      List<string> requests = new List<string>();
+      string proxyPort = StartProxy(requests);
 
       // Requests to a loopback address bypass any proxy, so the server is named by a host that only the proxy knows.
       string serverUrl = "http://update-server.test:" + Harness.FreePort() + "/";
@@ -80,6 +85,34 @@ namespace RebroUp.Tests
       Assert.DoesNotContain("secret", after);
       Assert.DoesNotContain("<ProxyUserPswd>\n", after);
       Assert.Contains(before.Substring(before.IndexOf("<GUID>")), after);
+    }
+
+    [Fact]
+    public void ScriptSettingSendsTheRequestsToTheProxyThatTheScriptNames()
+    {
+      List<string> requests = new List<string>();
+      string proxyPort = StartProxy(requests);
+      string serverUrl = "http://update-server.test:" + Harness.FreePort() + "/";
+      string[] args = Harness.Args("1", "01.00.00.00", Harness.NewFolder(), serverUrl);
+      string script = Path.Combine(args[7], "proxy.pac");
+      File.WriteAllText(script, "function FindProxyForURL(url, host) { return dnsDomainIs(host, '.test') ? 'PROXY 127.0.0.1:" + proxyPort + "; DIRECT' : 'DIRECT'; }");
+      Harness.Run(args, form =>
+      {
+        if (form is InternetDialog)
+        {
+          Harness.Find<CheckBox>(form, "checkBoxProxy").Checked = true;
+          Harness.Find<RadioButton>(form, "radioButtonScript").Checked = true;
+          Harness.Find<TextBox>(form, "textBoxScript").Text = script;
+          Harness.Find<Button>(form, "buttonOK").PerformClick();
+        }
+        else
+        {
+          Harness.Find<Button>(form, "buttonSetting").PerformClick();
+          form.Close();
+        }
+      }, new List<Form>(), new List<string>());
+
+      Assert.Contains("POST " + serverUrl + "update/update.aspx HTTP/1.1", requests);
     }
   }
 }

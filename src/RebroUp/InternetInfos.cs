@@ -156,9 +156,8 @@ namespace RebroUp
 			IWebProxy proxy = null;
 			if (IsProxy)
 			{
-				// "0" uses the system proxy, "1" uses the address and port, and "2" passes
-				// ProxyScript as the proxy address with bypass-on-local set. Any other value, or
-				// IsProxy false, returns null.
+				// "0" uses the system proxy, "1" uses the address and port, and "2" runs the
+				// auto-config script at ProxyScript. Any other value, or IsProxy false, returns null.
 				if (ProxyType == "0")
 				{
 					proxy = WebRequest.GetSystemWebProxy();
@@ -182,7 +181,7 @@ namespace RebroUp
 				}
 				else if (ProxyType == "2")
 				{
-					proxy = new WebProxy(ProxyScript, true);
+					proxy = new ScriptWebProxy(ProxyScript);
 				}
 			}
 			return proxy;
