@@ -46,9 +46,10 @@ namespace RebroUp
 			// a new GUID.
 			if (File.Exists(this.path))
 			{
+				StreamReader sr = null;
 				try
 				{
-					StreamReader sr = new StreamReader(this.path, Encoding.UTF8);
+					sr = new StreamReader(this.path, Encoding.UTF8);
 					// Reads to the end of the file. Each key is matched by line prefix, and a
 					// repeated key keeps its last value.
 					while (sr.Peek() >= 0)
@@ -103,6 +104,7 @@ namespace RebroUp
 				}
 				catch (Exception ex)
 				{
+					if (sr != null) { sr.Close(); }
 					string msg = ex.Message;
 				}
 			}

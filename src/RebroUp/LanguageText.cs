@@ -21,7 +21,7 @@ namespace RebroUp
 				// 6 by 13 pixels are the base scaling dimensions that pair with an 8.25-point
 				// font.
 				LanguageText.autoScaleDimensions = new SizeF(6f, 13f);
-				LanguageText.defaultFont = new System.Drawing.Font("Microsoft San Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
+				LanguageText.defaultFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
 			}
 
 			AutoScaleMode autoScaleMode = containerControl.AutoScaleMode;

@@ -316,7 +316,7 @@ namespace RebroUp
     {
       get
       {
-        string text = BaseSavePath + "\\update_" + "EN" + "[" + "STD" + "64" + "]" + EditionType;
+        string text = BaseSavePath + "\\update_" + "EN" + "[" + RebroType + RebroBit + "]" + EditionType;
         if (NotifyMode && VersionNew != null)
         {
           text = text + " " + VersionNew.VersionName;
@@ -339,10 +339,12 @@ namespace RebroUp
         string value = text2;
         try
         {
-          DirectoryEntry directoryEntry = new DirectoryEntry(path);
-          if (directoryEntry != null)
+          using (DirectoryEntry directoryEntry = new DirectoryEntry(path))
           {
-            value = directoryEntry.Properties["FullName"].Value.ToString();
+            if (directoryEntry != null)
+            {
+              value = directoryEntry.Properties["FullName"].Value.ToString();
+            }
           }
         }
         catch (Exception)
@@ -355,6 +357,7 @@ namespace RebroUp
     private bool Request(string postData, ref string responseText)
     {
       bool flag = false;
+      HttpWebResponse httpWebResponse = null;
       try
       {
         HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(ServerUrl + "update/update.aspx");
@@ -370,7 +373,7 @@ namespace RebroUp
         Stream requestStream = httpWebRequest.GetRequestStream();
         requestStream.Write(bytes, 0, bytes.Length);
         requestStream.Close();
-        HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+        httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
         requestStream = httpWebResponse.GetResponseStream();
         StreamReader streamReader = new StreamReader(requestStream, Encoding.UTF8);
         responseText = streamReader.ReadToEnd();
@@ -381,6 +384,7 @@ namespace RebroUp
       }
       catch (Exception ex)
       {
+        httpWebResponse?.Close();
         responseText = ex.Message;
         flag = false;
       }
@@ -396,6 +400,8 @@ namespace RebroUp
     private bool RequestFile(string postData, string savePath)
     {
       bool result = false;
+      HttpWebResponse httpWebResponse = null;
+      FileStream fileStream = null;
       try
       {
         HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(ServerUrl + "update/update.aspx");
@@ -411,8 +417,8 @@ namespace RebroUp
         Stream requestStream = httpWebRequest.GetRequestStream();
         requestStream.Write(bytes, 0, bytes.Length);
         requestStream.Close();
-        HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-        FileStream fileStream = new FileStream(savePath, FileMode.Create);
+        httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+        fileStream = new FileStream(savePath, FileMode.Create);
         requestStream = httpWebResponse.GetResponseStream();
         byte[] buffer = new byte[10240];
         int num = 0;
@@ -430,6 +436,8 @@ namespace RebroUp
       }
       catch (Exception)
       {
+        fileStream?.Close();
+        httpWebResponse?.Close();
       }
       return result;
     }
