@@ -207,7 +207,7 @@ namespace RebroUp
         if (string.IsNullOrEmpty(ProtectorNo))
         {
           ProtectorNo = "99999";
-          MessageBox.Show(this, "Failed in acquisition of protector number.", "Rebro Update");
+          MessageBox.Show(this, LanguageText.Update.Message01, "Rebro Update");
         }
         CrackMessage = "";
         if (args.Length > 2 && !string.IsNullOrEmpty(args[2]))
@@ -247,7 +247,7 @@ namespace RebroUp
         VersionNow = new VersionInfo();
         VersionNow.VersionDate = DateTime.Now;
         VersionNow.Version = "0.0.0.0";
-        VersionNow.VersionName = "Can not acquire version.";
+        VersionNow.VersionName = LanguageText.Update.Text01;
         try
         {
           if (File.Exists(PathRebro))
@@ -704,57 +704,57 @@ namespace RebroUp
       switch (errCode)
       {
         case ERR_CODE.SUCCESS:
-          result = "Update was completed.\n";
-          result += "Start Rebro.";
+          result = LanguageText.Update.Message05;
+          result += LanguageText.Update.Message06;
           break;
         case ERR_CODE.REBRO_CLOSE:
-          result = "Rebro could not be finished.\n";
-          result += "During processing, or DIALOG is opened?\n";
-          result += "Rebro is used in different Windows account.\n";
-          result += "Please start update again after finishing Rebro.";
+          result = LanguageText.Update.Message11;
+          result += LanguageText.Update.Message08;
+          result += LanguageText.Update.Message12;
+          result += LanguageText.Update.Message13;
           break;
         case ERR_CODE.ER1_ADMIN:
-          result = "Failed in update.\n";
-          result += "[ER1] Please carry out update by a user with administrator permission.";
+          result = LanguageText.Update.Message14;
+          result += LanguageText.Update.Message15;
           break;
         case ERR_CODE.ER2_VERSION:
-          result = "Failed in update.\n";
-          result += "[ER2] Version after update is unjust.";
+          result = LanguageText.Update.Message14;
+          result += LanguageText.Update.Message16;
           break;
         case ERR_CODE.ER3_DOWNLOAD:
-          result = "Failed in update.\n";
-          result += "[ER3] Failed in downloading of update file.";
+          result = LanguageText.Update.Message14;
+          result += LanguageText.Update.Message17;
           break;
         case ERR_CODE.ER4_RUN:
-          result = "Failed in update.\n";
-          result += "[ER4] Failed in practice of update.";
+          result = LanguageText.Update.Message14;
+          result += LanguageText.Update.Message18;
           break;
         case ERR_CODE.ER5_TIMEOUT:
-          result = "Failed in update.\n";
-          result += "[ER5] Update did time-out.";
+          result = LanguageText.Update.Message14;
+          result += LanguageText.Update.Message19;
           break;
         case ERR_CODE.ER6_LIST:
-          result = "Failed in update.\n";
-          result += "[ER6] failed in obtaining of update list.";
+          result = LanguageText.Update.Message14;
+          result += LanguageText.Update.Message20;
           break;
         case ERR_CODE.ER7_RUNUPDATE:
-          result = "Failed in update.\n";
-          result += "[ER7] Failed in practice of RebroViewerUpdate.\n";
-          result += "　　UAC (user account control) might be refused.";
+          result = LanguageText.Update.Message14;
+          result += LanguageText.Update.Message21;
+          result += LanguageText.Update.Message22;
           break;
         case ERR_CODE.ER8_NULLUPDATE:
-          result = "Failed in update.\n";
-          result += "[ER8] failed in monitoring of RebroViewerUpdate.";
+          result = LanguageText.Update.Message14;
+          result += LanguageText.Update.Message24;
           break;
         case ERR_CODE.ER9_VERSIONNULL:
-          result = "Failed in update.\n";
-          result += "[ER9] Failed in acquisition of version.";
+          result = LanguageText.Update.Message14;
+          result += LanguageText.Update.Message26;
           break;
         case ERR_CODE.ER10_RES:
-          result = "Failed in update.\n";
+          result = LanguageText.Update.Message14;
           if (ExistCode == "1618")
           {
-            result = result + "[ER10] There is possibility that other application. is installing.\n" + "　　After confirmation, please start update again.";
+            result = result + LanguageText.Update.Message27 + LanguageText.Update.Message28;
           }
           else
           {
@@ -762,12 +762,12 @@ namespace RebroUp
             {
               ExistCode = ":" + ExistCode;
             }
-            result = result + "[ER10" + ExistCode + "]" + "Update was not installed properly.";
+            result = result + "[ER10" + ExistCode + "]" + LanguageText.Update.Message29;
           }
           break;
         case ERR_CODE.ER11_INI:
-          result = "Failed in update.\n";
-          result += "[ER11] failed in obtainin of update information.";
+          result = LanguageText.Update.Message14;
+          result += LanguageText.Update.Message30;
           break;
       }
       return result;
@@ -850,16 +850,16 @@ namespace RebroUp
       switch (text)
       {
         case "Day":
-          labelUpdateBefore.Text = string.Format("\"Notify again after a day,\" was chosen at time of end of last time.({0})", flugDate);
+          labelUpdateBefore.Text = string.Format(LanguageText.Update.Format01, flugDate);
           break;
         case "Week":
-          labelUpdateBefore.Text = string.Format("\"Notify again one week later, \"was chosen at the time of the end of last time.({0})", flugDate);
+          labelUpdateBefore.Text = string.Format(LanguageText.Update.Format02, flugDate);
           break;
         case "New":
-          labelUpdateBefore.Text = string.Format("\"Did not notify until new update, \"was notified of, was chosen at time of end of last time.({0})", flugDate);
+          labelUpdateBefore.Text = string.Format(LanguageText.Update.Format03, flugDate);
           break;
         case "NOTIFY":
-          labelUpdateBefore.Text = string.Format("Last time ({0}) \"Open notice\" was selected.", flugDate);
+          labelUpdateBefore.Text = string.Format(LanguageText.Update.Format04, flugDate);
           break;
       }
       splitContainerBfMsg.Panel2Collapsed = string.IsNullOrEmpty(labelUpdateBefore.Text);
@@ -904,7 +904,7 @@ namespace RebroUp
       {
         streamWriter = new StreamWriter(pathUpdateFile, append: false, Encoding.UTF8);
         string str = ",";
-        streamWriter.WriteLine(versionNew.Version + str + versionNew.VersionName + str + versionNew.VersionDate + str + nextType + str + nextValue + str + DateTime.Now.ToString("yyyy/MM/dd"));
+        streamWriter.WriteLine(versionNew.Version + str + versionNew.VersionName + str + versionNew.VersionDate + str + nextType + str + nextValue + str + DateTime.Now.ToString(LanguageText.Common.Date01));
       }
       catch (Exception)
       {
@@ -1035,14 +1035,14 @@ namespace RebroUp
           string text = path + "[" + DownLoadItemIndex + "]";
           int downLoadItemIndex = DownLoadItemIndex;
           UploadItem uploadItem = array[downLoadItemIndex];
-          labelMsg.Text = "Under downloading" + "(" + (downLoadItemIndex + 1) + "/" + array.Length + ")";
+          labelMsg.Text = LanguageText.Update.Text02 + "(" + (downLoadItemIndex + 1) + "/" + array.Length + ")";
           string text2 = DownloadInstaller(text, DownLoadItemIndex, uploadItem);
           if (string.IsNullOrEmpty(text2) || !File.Exists(text2))
           {
             WriteFile(text + ".2.dlerr", new string[0]);
             return ERR_CODE.ER3_DOWNLOAD;
           }
-          labelMsg.Text = "Under installation" + "(" + (DownLoadItemIndex + 1) + "/" + array.Length + ")";
+          labelMsg.Text = LanguageText.Update.Text03 + "(" + (DownLoadItemIndex + 1) + "/" + array.Length + ")";
           string[] line = new string[7]
           {
             "FileName\t" + uploadItem.FileName,
@@ -1279,15 +1279,15 @@ namespace RebroUp
     {
       if (serverFull)
       {
-        MessageBox.Show(this, "Because a server is crowded, can not update.\nFinish update dialogue, and please do at time of start on next time.", "Rebro Update");
+        MessageBox.Show(this, LanguageText.Update.Message02, "Rebro Update");
         return;
       }
       TopMost = false;
       buttonUpload.Enabled = false;
       buttonCancel.Enabled = false;
       buttonSetting.Enabled = false;
-      labelMsg.Text = "Under ending Rebro";
-      MessageBox.Show(this, "Start update.\r\nWhen Rebro is starting, please push start button again after being finished.", "Rebro Update");
+      labelMsg.Text = LanguageText.Update.Text05;
+      MessageBox.Show(this, LanguageText.Update.Message04, "Rebro Update");
       List<Process> list = new List<Process>();
       if (RebroType == "LDK")
       {
