@@ -448,7 +448,7 @@ namespace RebroUp
       {
         return null;
       }
-      string text = string.Format("guid={0}", internetInfos.GUID);
+      string postData = string.Format("guid={0}", internetInfos.GUID);
       object[] array = new object[7]
       {
         "DownloadNewVersion",
@@ -459,35 +459,35 @@ namespace RebroUp
         VersionNow.Version,
         CrackMessage
       };
-      text += string.Format("&actiontype={0}&protectorNo={1}&rebroBit={2}&shellType={3}&rebroType={4}&versionOld={5}&crCode={6}", array);
+      postData += string.Format("&actiontype={0}&protectorNo={1}&rebroBit={2}&shellType={3}&rebroType={4}&versionOld={5}&crCode={6}", array);
       if (RebroType != "VIEW")
       {
-        text += string.Format("&machineName={0}&userName={1}&accountName={2}", MachineName, UserName, AccountName);
+        postData += string.Format("&machineName={0}&userName={1}&accountName={2}", MachineName, UserName, AccountName);
       }
       VersionInfo versionInfo = null;
       try
       {
         string responseText = null;
-        if (Request(text, ref responseText))
+        if (Request(postData, ref responseText))
         {
           char[] separator = new char[1]
           {
             '\n'
           };
-          string[] array2 = responseText.Split(separator);
-          if (3 < array2.Length && array2[0] == "DownloadNewVersion" && array2[1] == "OK" && int.Parse(array2[2]) > 0)
+          string[] lines = responseText.Split(separator);
+          if (3 < lines.Length && lines[0] == "DownloadNewVersion" && lines[1] == "OK" && int.Parse(lines[2]) > 0)
           {
             separator = new char[1]
             {
               ','
             };
-            string[] array3 = array2[3].Split(separator);
-            if (array3 != null && 2 < array3.Length)
+            string[] fields = lines[3].Split(separator);
+            if (fields != null && 2 < fields.Length)
             {
               versionInfo = new VersionInfo();
-              versionInfo.Version = array3[0];
-              versionInfo.VersionName = array3[1];
-              DateTime versionDate = DateTime.Parse(array3[2]);
+              versionInfo.Version = fields[0];
+              versionInfo.VersionName = fields[1];
+              DateTime versionDate = DateTime.Parse(fields[2]);
               versionInfo.VersionDate = versionDate;
             }
           }
@@ -502,7 +502,7 @@ namespace RebroUp
 
     private UploadItem[] DownloadUploadList()
     {
-      string text = string.Format("guid={0}", internetInfos.GUID);
+      string postData = string.Format("guid={0}", internetInfos.GUID);
       object[] array = new object[7]
       {
         "DownloadUpdateList",
@@ -513,98 +513,98 @@ namespace RebroUp
         VersionNow.Version,
         VersionNew.Version
       };
-      text += string.Format("&actiontype={0}&protectorNo={1}&rebroBit={2}&shellType={3}&rebroType={4}&versionOld={5}&versionNew={6}", array);
+      postData += string.Format("&actiontype={0}&protectorNo={1}&rebroBit={2}&shellType={3}&rebroType={4}&versionOld={5}&versionNew={6}", array);
       if (RebroType != "VIEW")
       {
-        text += string.Format("&machineName={0}&userName={1}&accountName={2}", MachineName, UserName, AccountName);
+        postData += string.Format("&machineName={0}&userName={1}&accountName={2}", MachineName, UserName, AccountName);
       }
       List<UploadItem> list = new List<UploadItem>();
       try
       {
         string responseText = null;
-        if (Request(text, ref responseText))
+        if (Request(postData, ref responseText))
         {
           char[] separator = new char[1]
           {
             '\n'
           };
-          string[] array2 = responseText.Split(separator);
-          int num = 0;
-          if (2 < array2.Length && array2[0] == "DownloadUpdateList" && array2[1] == "OK")
+          string[] lines = responseText.Split(separator);
+          int itemCount = 0;
+          if (2 < lines.Length && lines[0] == "DownloadUpdateList" && lines[1] == "OK")
           {
-            num = int.Parse(array2[2]);
+            itemCount = int.Parse(lines[2]);
           }
           int i = 3;
-          for (int j = 0; j < num; j++)
+          for (int j = 0; j < itemCount; j++)
           {
             UploadItem uploadItem = new UploadItem();
             uploadItem.VerNew.Version = VersionNew.Version;
             list.Add(uploadItem);
-            for (; i < array2.Length; i++)
+            for (; i < lines.Length; i++)
             {
               separator = new char[1]
               {
                 '\t'
               };
-              string[] array3 = array2[i].Split(separator);
-              if (array3 != null && 3 <= array3.Length)
+              string[] fields = lines[i].Split(separator);
+              if (fields != null && 3 <= fields.Length)
               {
-                if (int.Parse(array3[0]) > j)
+                if (int.Parse(fields[0]) > j)
                 {
                   i--;
                   break;
                 }
-                if (int.Parse(array3[0]) != j)
+                if (int.Parse(fields[0]) != j)
                 {
                   continue;
                 }
-                string text2 = array3[1];
-                string text3 = array3[2];
-                if (!string.IsNullOrEmpty(text2) && !string.IsNullOrEmpty(text3))
+                string key = fields[1];
+                string value = fields[2];
+                if (!string.IsNullOrEmpty(key) && !string.IsNullOrEmpty(value))
                 {
-                  if (text2 == "FileName")
+                  if (key == "FileName")
                   {
-                    uploadItem.FileName = text3;
+                    uploadItem.FileName = value;
                   }
-                  else if (text2 == "FileByte")
+                  else if (key == "FileByte")
                   {
-                    uploadItem.FileByte = double.Parse(text3);
+                    uploadItem.FileByte = double.Parse(value);
                   }
-                  else if (text2 == "VerNew")
+                  else if (key == "VerNew")
                   {
-                    uploadItem.VerNew.Version = text3;
+                    uploadItem.VerNew.Version = value;
                   }
-                  else if (text2 == "VerNotCheck")
+                  else if (key == "VerNotCheck")
                   {
-                    uploadItem.VerNotCheck = (text3.ToUpper() == "TRUE");
+                    uploadItem.VerNotCheck = (value.ToUpper() == "TRUE");
                   }
-                  else if (text2 == "InstNotWait")
+                  else if (key == "InstNotWait")
                   {
-                    uploadItem.InstNotWait = (text3.ToUpper() == "TRUE");
+                    uploadItem.InstNotWait = (value.ToUpper() == "TRUE");
                   }
-                  else if (text2 == "InstNotCheck")
+                  else if (key == "InstNotCheck")
                   {
-                    uploadItem.InstNotCheck = (text3.ToUpper() == "TRUE");
+                    uploadItem.InstNotCheck = (value.ToUpper() == "TRUE");
                   }
-                  else if (text2 == "InstNotArg")
+                  else if (key == "InstNotArg")
                   {
-                    uploadItem.InstNotArg = (text3.ToUpper() == "TRUE");
+                    uploadItem.InstNotArg = (value.ToUpper() == "TRUE");
                   }
-                  else if (text2 == "InstArg")
+                  else if (key == "InstArg")
                   {
-                    uploadItem.InstArg = text3;
+                    uploadItem.InstArg = value;
                   }
-                  else if (text2 == "InstRes")
+                  else if (key == "InstRes")
                   {
-                    uploadItem.InstRes = text3;
+                    uploadItem.InstRes = value;
                   }
-                  else if (text2 == "DlgClose")
+                  else if (key == "DlgClose")
                   {
-                    uploadItem.DlgClose = (text3.ToUpper() == "TRUE");
+                    uploadItem.DlgClose = (value.ToUpper() == "TRUE");
                   }
-                  else if (text2 == "DlgMsg")
+                  else if (key == "DlgMsg")
                   {
-                    uploadItem.DlgMsg = text3;
+                    uploadItem.DlgMsg = value;
                   }
                 }
               }
@@ -621,7 +621,7 @@ namespace RebroUp
 
     private string DownloadInstaller(string keyItem, int itemIndex, UploadItem uploadItem)
     {
-      string text = string.Format("guid={0}", internetInfos.GUID);
+      string postData = string.Format("guid={0}", internetInfos.GUID);
       object[] array = new object[9]
       {
         "DownloadInstaller",
@@ -634,19 +634,19 @@ namespace RebroUp
         itemIndex,
         uploadItem.FileName
       };
-      text += string.Format("&actiontype={0}&protectorNo={1}&rebroBit={2}&shellType={3}&rebroType={4}&versionOld={5}&versionNew={6}&itemIndex={7}&fileName={8}", array);
+      postData += string.Format("&actiontype={0}&protectorNo={1}&rebroBit={2}&shellType={3}&rebroType={4}&versionOld={5}&versionNew={6}&itemIndex={7}&fileName={8}", array);
       if (RebroType != "VIEW")
       {
-        text += string.Format("&machineName={0}&userName={1}&accountName={2}", MachineName, UserName, AccountName);
+        postData += string.Format("&machineName={0}&userName={1}&accountName={2}", MachineName, UserName, AccountName);
       }
-      string text2 = keyItem + ".1." + uploadItem.FileName;
-      if (!IsInsideFolder(text2, PathSaveFolder))
+      string savePath = keyItem + ".1." + uploadItem.FileName;
+      if (!IsInsideFolder(savePath, PathSaveFolder))
       {
         return null;
       }
-      if (RequestFile(text, text2))
+      if (RequestFile(postData, savePath))
       {
-        return text2;
+        return savePath;
       }
       return null;
     }
@@ -671,10 +671,10 @@ namespace RebroUp
       {
         str = str + ":" + ExistCode;
       }
-      string text = VersionNow?.Version ?? "";
-      string text2 = VersionNew?.Version ?? "";
-      string text3 = VersionLast?.Version ?? "";
-      string text4 = string.Format("guid={0}", internetInfos.GUID);
+      string versionOld = VersionNow?.Version ?? "";
+      string versionNew = VersionNew?.Version ?? "";
+      string versionLast = VersionLast?.Version ?? "";
+      string postData = string.Format("guid={0}", internetInfos.GUID);
       object[] array = new object[11]
       {
         "SendLog",
@@ -682,20 +682,20 @@ namespace RebroUp
         RebroBit,
         ShellType,
         EditionType,
-        text,
-        text2,
-        text3,
+        versionOld,
+        versionNew,
+        versionLast,
         str,
         DownLoadItemIndex,
         DownLoadItemCount
       };
-      text4 += string.Format("&actiontype={0}&protectorNo={1}&rebroBit={2}&shellType={3}&rebroType={4}&versionOld={5}" + "&versionNew={6}&versionLast={7}&errCode={8}&itemIndex={9}&itemCount={10}", array);
+      postData += string.Format("&actiontype={0}&protectorNo={1}&rebroBit={2}&shellType={3}&rebroType={4}&versionOld={5}" + "&versionNew={6}&versionLast={7}&errCode={8}&itemIndex={9}&itemCount={10}", array);
       if (RebroType != "VIEW")
       {
-        text4 += string.Format("&machineName={0}&userName={1}&accountName={2}", MachineName, UserName, AccountName);
+        postData += string.Format("&machineName={0}&userName={1}&accountName={2}", MachineName, UserName, AccountName);
       }
       string responseText = null;
-      Request(text4, ref responseText);
+      Request(postData, ref responseText);
     }
 
     private string GetErrMessage(ERR_CODE errCode)
