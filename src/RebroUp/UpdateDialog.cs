@@ -776,7 +776,7 @@ namespace RebroUp
     private void SetServerUrl()
     {
       CommunicationSuccess = false;
-      string text = urls[0];
+      string serverUrl = urls[0];
       foreach (string current in urls)
       {
         ServerUrl = current;
@@ -787,19 +787,19 @@ namespace RebroUp
           if (responseText == "ConnectionSucsess")
           {
             CommunicationSuccess = true;
-            text = current;
+            serverUrl = current;
             serverFull = false;
             break;
           }
           if (responseText == "ConnectionServerFull")
           {
             CommunicationSuccess = true;
-            text = current;
+            serverUrl = current;
             serverFull = true;
           }
         }
       }
-      ServerUrl = text;
+      ServerUrl = serverUrl;
     }
 
     private void SetDialogForm()
@@ -843,9 +843,9 @@ namespace RebroUp
         webBrowser1.Url = new Uri(Application.StartupPath + "\\CommunicationErr.htm", UriKind.Absolute);
       }
       text = "";
-      string text3 = "";
+      string flugValue = "";
       string flugDate = "";
-      GetUpdateFileFlug(PathUpdateFile, ref text, ref text3, ref flugDate);
+      GetUpdateFileFlug(PathUpdateFile, ref text, ref flugValue, ref flugDate);
       labelUpdateBefore.Text = "";
       switch (text)
       {
@@ -924,31 +924,31 @@ namespace RebroUp
         if (File.Exists(pathUpdateFile))
         {
           streamReader = new StreamReader(pathUpdateFile, Encoding.UTF8);
-          string text = null;
+          string line = null;
           while (true)
           {
-            text = streamReader.ReadLine();
-            if (text == null)
+            line = streamReader.ReadLine();
+            if (line == null)
             {
               break;
             }
-            if (!string.IsNullOrEmpty(text))
+            if (!string.IsNullOrEmpty(line))
             {
               char[] separator = new char[1]
               {
                 ','
               };
-              string[] array = text.Split(separator);
-              if (5 < array.Length)
+              string[] fields = line.Split(separator);
+              if (5 < fields.Length)
               {
                 versionInfo = new VersionInfo();
-                versionInfo.Version = array[0];
-                versionInfo.VersionName = array[1];
-                DateTime versionDate = DateTime.Parse(array[2]);
+                versionInfo.Version = fields[0];
+                versionInfo.VersionName = fields[1];
+                DateTime versionDate = DateTime.Parse(fields[2]);
                 versionInfo.VersionDate = versionDate;
-                flugType = array[3];
-                flugValue = array[4];
-                flugDate = array[5];
+                flugType = fields[3];
+                flugValue = fields[4];
+                flugDate = fields[5];
               }
             }
           }
@@ -983,18 +983,18 @@ namespace RebroUp
       return result;
     }
 
-    private ERR_CODE ProcInstalle()
+    private ERR_CODE ProcInstall()
     {
       DeleteFile(allFile: false);
-      UploadItem[] array = DownloadUploadList();
-      if (array != null && array.Length != 0)
+      UploadItem[] uploadItems = DownloadUploadList();
+      if (uploadItems != null && uploadItems.Length != 0)
       {
         string fileName = Application.StartupPath + "\\RebroUpdate.exe";
         string path = PathSaveFolder + "\\" + VersionNew.Version;
         Process process = null;
         try
         {
-          string arguments = $"\"{path}\" \"{array.Length}\"";
+          string arguments = $"\"{path}\" \"{uploadItems.Length}\"";
           process = Process.Start(fileName, arguments);
         }
         catch (Exception)
@@ -1005,12 +1005,12 @@ namespace RebroUp
         {
           return ERR_CODE.ER7_RUNUPDATE;
         }
-        bool flag = false;
+        bool notAdmin = false;
         while (!process.HasExited && !File.Exists(path + ".admin"))
         {
           if (File.Exists(path + ".user"))
           {
-            flag = true;
+            notAdmin = true;
             process.Close();
             process = null;
           }
@@ -1020,11 +1020,11 @@ namespace RebroUp
             break;
           }
         }
-        if (flag)
+        if (notAdmin)
         {
           return ERR_CODE.ER1_ADMIN;
         }
-        DownLoadItemCount = array.Length;
+        DownLoadItemCount = uploadItems.Length;
         DownLoadItemIndex = 0;
         while (DownLoadItemIndex < DownLoadItemCount)
         {
@@ -1032,17 +1032,17 @@ namespace RebroUp
           {
             return ERR_CODE.ER8_NULLUPDATE;
           }
-          string text = path + "[" + DownLoadItemIndex + "]";
+          string keyItem = path + "[" + DownLoadItemIndex + "]";
           int downLoadItemIndex = DownLoadItemIndex;
-          UploadItem uploadItem = array[downLoadItemIndex];
-          labelMsg.Text = LanguageText.Update.Text02 + "(" + (downLoadItemIndex + 1) + "/" + array.Length + ")";
-          string text2 = DownloadInstaller(text, DownLoadItemIndex, uploadItem);
-          if (string.IsNullOrEmpty(text2) || !File.Exists(text2))
+          UploadItem uploadItem = uploadItems[downLoadItemIndex];
+          labelMsg.Text = LanguageText.Update.Text02 + "(" + (downLoadItemIndex + 1) + "/" + uploadItems.Length + ")";
+          string installerPath = DownloadInstaller(keyItem, DownLoadItemIndex, uploadItem);
+          if (string.IsNullOrEmpty(installerPath) || !File.Exists(installerPath))
           {
-            WriteFile(text + ".2.dlerr", new string[0]);
+            WriteFile(keyItem + ".2.dlerr", new string[0]);
             return ERR_CODE.ER3_DOWNLOAD;
           }
-          labelMsg.Text = LanguageText.Update.Text03 + "(" + (DownLoadItemIndex + 1) + "/" + array.Length + ")";
+          labelMsg.Text = LanguageText.Update.Text03 + "(" + (DownLoadItemIndex + 1) + "/" + uploadItems.Length + ")";
           string[] line = new string[7]
           {
             "FileName\t" + uploadItem.FileName,
@@ -1053,20 +1053,20 @@ namespace RebroUp
             "InstRes\t" + uploadItem.InstRes,
             "DlgClose\t" + uploadItem.DlgClose
           };
-          WriteFile(text + ".3.ini", line);
+          WriteFile(keyItem + ".3.ini", line);
           line = new string[0];
-          WriteFile(text + ".2.dlsuc", line);
-          while (!process.HasExited && !File.Exists(text + ".4.runsuc"))
+          WriteFile(keyItem + ".2.dlsuc", line);
+          while (!process.HasExited && !File.Exists(keyItem + ".4.runsuc"))
           {
-            if (File.Exists(text + ".4.runerr"))
+            if (File.Exists(keyItem + ".4.runerr"))
             {
               return ERR_CODE.ER4_RUN;
             }
-            if (File.Exists(text + ".4.reserr"))
+            if (File.Exists(keyItem + ".4.reserr"))
             {
               try
               {
-                StreamReader streamReader = new StreamReader(text + ".4.existcode", Encoding.UTF8);
+                StreamReader streamReader = new StreamReader(keyItem + ".4.existcode", Encoding.UTF8);
                 ExistCode = streamReader.ReadToEnd().Trim();
                 streamReader.Close();
               }
@@ -1075,11 +1075,11 @@ namespace RebroUp
               }
               return ERR_CODE.ER10_RES;
             }
-            if (File.Exists(text + ".4.inierr"))
+            if (File.Exists(keyItem + ".4.inierr"))
             {
               return ERR_CODE.ER11_INI;
             }
-            if (File.Exists(text + ".4.timeout"))
+            if (File.Exists(keyItem + ".4.timeout"))
             {
               return ERR_CODE.ER5_TIMEOUT;
             }
@@ -1087,19 +1087,19 @@ namespace RebroUp
           }
           if (uploadItem.DlgClose)
           {
-            if (File.Exists(text + ".4.runerr"))
+            if (File.Exists(keyItem + ".4.runerr"))
             {
               return ERR_CODE.ER4_RUN;
             }
-            if (File.Exists(text + ".4.reserr"))
+            if (File.Exists(keyItem + ".4.reserr"))
             {
               return ERR_CODE.ER10_RES;
             }
-            if (File.Exists(text + ".4.inierr"))
+            if (File.Exists(keyItem + ".4.inierr"))
             {
               return ERR_CODE.ER11_INI;
             }
-            if (File.Exists(text + ".4.timeout"))
+            if (File.Exists(keyItem + ".4.timeout"))
             {
               return ERR_CODE.ER5_TIMEOUT;
             }
@@ -1219,36 +1219,35 @@ namespace RebroUp
         {
           return false;
         }
-        string text = "";
-        string text2 = text;
-        string text3 = text;
-        string flugDate = text;
-        GetUpdateFileFlug(PathUpdateFile, ref text2, ref text3, ref flugDate);
-        if (text2 == "Day")
+        string flugType = "";
+        string flugValue = "";
+        string flugDate = "";
+        GetUpdateFileFlug(PathUpdateFile, ref flugType, ref flugValue, ref flugDate);
+        if (flugType == "Day")
         {
-          DateTime date = DateTime.Parse(text3).AddDays(1.0).Date;
+          DateTime date = DateTime.Parse(flugValue).AddDays(1.0).Date;
           if (DateTime.Now.Date < date)
           {
             return false;
           }
         }
-        if (text2 == "Week")
+        if (flugType == "Week")
         {
-          DateTime date = DateTime.Parse(text3).AddDays(7.0).Date;
+          DateTime date = DateTime.Parse(flugValue).AddDays(7.0).Date;
           if (DateTime.Now.Date < date)
           {
             return false;
           }
         }
-        if (NotifyMode && text2 == "NOTIFY")
+        if (NotifyMode && flugType == "NOTIFY")
         {
           return false;
         }
-        if (text2 == "New")
+        if (flugType == "New")
         {
           VersionInfo versionNow = new VersionInfo
           {
-            Version = text3
+            Version = flugValue
           };
           if (!IsNewVersion(versionNow, VersionNew))
           {
@@ -1303,38 +1302,38 @@ namespace RebroUp
       labelMsg.Visible = true;
       pictureBoxArrow1_.Visible = true;
       pictureBoxArrow1.Visible = false;
-      bool flag = true;
+      bool closed = true;
       try
       {
-        foreach (Process item in list)
+        foreach (Process process in list)
         {
-          item.CloseMainWindow();
+          process.CloseMainWindow();
         }
       }
       catch (Exception)
       {
-        flag = false;
+        closed = false;
       }
       try
       {
-        foreach (Process item2 in list)
+        foreach (Process process in list)
         {
-          if (!item2.HasExited && !item2.WaitForExit(5000))
+          if (!process.HasExited && !process.WaitForExit(5000))
           {
-            flag = false;
+            closed = false;
             break;
           }
-          item2.Close();
+          process.Close();
         }
       }
       catch (Exception)
       {
-        flag = false;
+        closed = false;
       }
-      ERR_CODE eRR_CODE;
-      if (flag)
+      ERR_CODE errCode;
+      if (closed)
       {
-        eRR_CODE = ProcInstalle();
+        errCode = ProcInstall();
         try
         {
           FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(PathRebro);
@@ -1348,11 +1347,11 @@ namespace RebroUp
         catch (Exception)
         {
         }
-        SendLog(eRR_CODE);
+        SendLog(errCode);
       }
       else
       {
-        eRR_CODE = ERR_CODE.REBRO_CLOSE;
+        errCode = ERR_CODE.REBRO_CLOSE;
       }
       buttonUpload.Enabled = true;
       buttonCancel.Enabled = true;
@@ -1360,26 +1359,26 @@ namespace RebroUp
       pictureBoxArrow1_.Visible = false;
       pictureBoxArrow1.Visible = true;
       labelMsg.Visible = false;
-      if (eRR_CODE == ERR_CODE.DLG_CLOSE)
+      if (errCode == ERR_CODE.DLG_CLOSE)
       {
         Close();
         return;
       }
-      MessageBox.Show(this, GetErrMessage(eRR_CODE), "Rebro Update");
-      if (eRR_CODE == ERR_CODE.SUCCESS)
+      MessageBox.Show(this, GetErrMessage(errCode), "Rebro Update");
+      if (errCode == ERR_CODE.SUCCESS)
       {
-        string text;
+        string launchPath;
         if (RebroType == "LDK")
         {
-          text = Application.StartupPath + "\\RebroLauncher.exe";
+          launchPath = Application.StartupPath + "\\RebroLauncher.exe";
         }
         else
         {
-          text = PathRebro;
+          launchPath = PathRebro;
         }
-        if (File.Exists(text))
+        if (File.Exists(launchPath))
         {
-          Process.Start(text);
+          Process.Start(launchPath);
         }
         Close();
       }
