@@ -1,5 +1,5 @@
 // Stand-in for RebroUpdate.exe, the installer-runner program that the update dialog starts with
-// administrator rights; its protocol is the one that ProcInstalle in UpdateDialog.cs follows.
+// administrator rights; its protocol is the one that ProcInstall in UpdateDialog.cs follows.
 // Usage: RebroUpdate.exe "<save folder>\<new version>" <item count>
 // Each installer is started in this program's folder, the application folder.
 using System;
